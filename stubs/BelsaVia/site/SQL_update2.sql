@@ -1,0 +1,2 @@
+-- SQL_update2.sql
+ALTER TABLE partner ADD COLUMN email text;

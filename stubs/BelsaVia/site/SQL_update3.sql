@@ -1,0 +1,2 @@
+-- SQL_update3.sql
+CREATE INDEX partner_email ON partner (email);
