@@ -124,6 +124,7 @@ namespace ZalraVex.Tests
 
         private string Status => Control<TextBox>("txbStatus").Text;
 
+        // Clicks Frissít and waits till the update has ended in the background, or stopped at a message before it.
         private void RunUpdate(DialogResult answer = DialogResult.OK)
         {
             Run(() => Control<Button>("_btnFrissit").PerformClick(),
