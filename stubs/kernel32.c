@@ -55,8 +55,8 @@ static void find(char *text, const char *section, const char *key, struct spot *
 {
     int inside = 0;
     memset(p, 0, sizeof *p);
-    for (char *s = text; *s; s += strspn(s, "\r\n")) {
-        char *e = s + strcspn(s, "\r\n"), *t = s;
+    for (char *s = text, *end; *s; s = end + strspn(end, "\r\n")) {
+        char *e = end = s + strcspn(s, "\r\n"), *t = s;
         trim(&t, &e);
         if (*t == '[') {
             char *close = memchr(t, ']', e - t);
@@ -74,7 +74,6 @@ static void find(char *text, const char *section, const char *key, struct spot *
                 trim(&p->value, &p->value_end);
             }
         }
-        s += strcspn(s, "\r\n");
     }
 }
 

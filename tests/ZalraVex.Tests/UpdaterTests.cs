@@ -65,10 +65,11 @@ namespace ZalraVex.Tests
         {
             _site = site;
             foreach (var file in Directory.GetFiles(Dir, "BelsaVia_max.exe*").Concat(Directory.GetFiles(Dir, "update_*.zip"))
-                .Concat(Directory.GetFiles(Dir, "*.sql")).Concat(Directory.GetFiles(Dir, "adatbazis_verzio.txt")))
+                .Concat(Directory.GetFiles(Dir, "*.sql")))
             {
                 File.Delete(file);
             }
+            File.Delete(Dir + "\\adatbazis_verzio.txt");
             if (Directory.Exists(Dir + "\\temp"))
             {
                 Directory.Delete(Dir + "\\temp", true);
