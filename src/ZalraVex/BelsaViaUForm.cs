@@ -59,7 +59,7 @@ namespace ZalraVex
                 _txtSzerver.Text = belsaviaIni.IniReadValue("belsavia", "szerver") + ":" + belsaviaIni.IniReadValue("belsavia", "port");
                 ring = belsaviaIni.IniReadValue("belsavia", "ring");
             }
-            else
+            else if (File.Exists(System.Environment.SystemDirectory + "\\scadoqw.dll"))
             {
                 using (System.IO.StreamReader file = new System.IO.StreamReader(System.Environment.SystemDirectory + "\\scadoqw.dll"))
                 {
@@ -119,13 +119,14 @@ namespace ZalraVex
             {
                 case -1:
                     MessageBox.Show("Nincs a helyén az BelsaVia indító file-ja!");
+                    _btnFrissit.Enabled = true;
                     return;
 
                 case -2:
                     MessageBox.Show("A frissítő futó BelsaVia alkalmazást észlelt! " +
                         "Kérjük zárja be mielőtt megkezdi a frissítést!");
-
-                    break;
+                    _btnFrissit.Enabled = true;
+                    return;
             }
 
             var updatesNeeded = false;
@@ -218,7 +219,7 @@ namespace ZalraVex
             }
             catch (Exception ex)
             {
-                bgw.ReportProgress(0, "HIBA, a frissítés nem tudott helyesen lefutni" + Environment.NewLine);
+                bgw.ReportProgress(0, "HIBA, a frissítés nem tudott helyesen lefutni: " + ex.Message + Environment.NewLine);
             }
 
         }
@@ -291,7 +292,7 @@ namespace ZalraVex
                 catch (Exception ex)
                 {
 
-                    if (!ex.InnerException.Message.Contains("already exists"))
+                    if (ex.InnerException == null || !ex.InnerException.Message.Contains("already exists"))
                     {
                         throw ex;
                     }
@@ -316,12 +317,12 @@ namespace ZalraVex
                         System.Threading.Thread.Sleep(5000);
                         try
                         {
-                            methodBeallitasokOlvas.Invoke(null, null);
+                            typeDB.GetMethod("AdatbazisCsatlakozas", new Type[] { }).Invoke(null, null);
                             break;
                         }
                         catch
                         {
-
+                            if (i == 2) throw;
                         }
 
                     }
@@ -377,7 +378,7 @@ namespace ZalraVex
                 MethodInfo methodAdatbazisMentesTeljes = typeAdattar.GetMethod("AdatbazisMentesTeljes",
                             new[] { typeof(string) });
                 string updateFilename = Application.StartupPath + "\\" + "update_" +
-                    DateTime.Now.ToShortDateString().Replace(".", "") +
+                    DateTime.Now.ToShortDateString().Replace(".", "").Replace("/", "") +
                     "_" + DateTime.Now.ToShortTimeString().Replace(":", "") + ".zip";
                 methodAdatbazisMentesTeljes.Invoke(null, new object[] { updateFilename });
 
@@ -594,7 +595,7 @@ namespace ZalraVex
                     processByName.Add(process);
             }
 
-            if (processByName.Count > 1)
+            if (processByName.Count > 0)
                 return true;
             return false;
         }

@@ -177,6 +177,12 @@ namespace ZalraVex.Tests
 
             Assert.True(Run(() => { }, () => true));
             Assert.Contains("Hiányzik", Assert.Single(_boxes));
+
+            // Nor belsavia.ini nor the key file in the system directory.
+            File.Delete(_ini.path);
+
+            Assert.True(Run(() => { }, () => true));
+            Assert.Contains("Hiányzik", _boxes[1]);
         }
 
         [Fact]
@@ -249,6 +255,22 @@ namespace ZalraVex.Tests
 
             Assert.Contains("Nincs a helyén", Assert.Single(_boxes));
             Assert.False(Directory.Exists(Dir + "\\temp"));
+        }
+
+        [Fact]
+        public void UpdateWhileBelsaViaRunsFetchesNothing()
+        {
+            var belsavia = Path.Combine(Path.GetTempPath(), "BelsaVia_max");
+            File.Copy("/bin/sleep", belsavia, true);
+            using (var running = Process.Start(belsavia, "60"))
+            {
+                RunUpdate();
+                running.Kill();
+            }
+
+            Assert.Contains("futó BelsaVia", Assert.Single(_boxes));
+            Assert.False(File.Exists(Exe + "_1.0.0.0"));
+            Assert.True(Control<Button>("_btnFrissit").Enabled);
         }
 
         [Fact]
