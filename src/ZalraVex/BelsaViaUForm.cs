@@ -302,10 +302,10 @@ namespace ZalraVex
 
 
                 bgw.ReportProgress(61, "	Adatbázis csatlakozás...");
+                var methodDBCoreConnect =
+                    typeDB.GetMethod("AdatbazisCsatlakozas", new Type[] { });
                 try
                 {
-                    var methodDBCoreConnect =
-                        typeDB.GetMethod("AdatbazisCsatlakozas", new Type[] { });
                     methodDBCoreConnect.Invoke(null, null);
                 }
                 catch (Exception ex)
@@ -317,7 +317,7 @@ namespace ZalraVex
                         System.Threading.Thread.Sleep(5000);
                         try
                         {
-                            typeDB.GetMethod("AdatbazisCsatlakozas", new Type[] { }).Invoke(null, null);
+                            methodDBCoreConnect.Invoke(null, null);
                             break;
                         }
                         catch
