@@ -422,8 +422,8 @@ namespace ZalraVex
                 {
                     AppDomain.Unload(domain);
 
-                    var methodBezarInit = typeAdattar.GetMethod("AdatbazisBezar");
-                    methodBezarInit.Invoke(null, null);
+                    var methodAdatbazisBezar = typeAdattar.GetMethod("AdatbazisBezar");
+                    methodAdatbazisBezar.Invoke(null, null);
                 } catch (Exception ex)
                 {
 
