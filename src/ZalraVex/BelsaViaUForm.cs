@@ -580,7 +580,7 @@ namespace ZalraVex
 
             var proc = new Process { StartInfo = procStartInfo };
             proc.Start();
-            var err = proc.StandardError.ReadToEnd();
+            proc.StandardError.ReadToEnd();
             proc.WaitForExit();
             return proc;
         }
